@@ -1,0 +1,16 @@
+GameManager.Start()
+local gm = GameManager.inst
+GameManager.inst = gm
+print(tostring(gm))
+gm:CheckVersion(2, 0, 0)
+print("BigVersionUpdated", gm.BigVersionUpdated)
+print("BeginLoadTime", GameManager.BeginLoadTime())
+GameManager.EndLoadTime()
+GameManager.AutoLogin()
+GameManager.DownloadGameModule("main.bundle", "file://" .. os.getenv("PWD") .. "/example/main.lua", function(path)
+	print("downloaded", path)
+end)
+gm:SetBRebuild(true)
+gm:ReloadAssetBundles({"main.bundle"}, function(count)
+	print("bundles loaded", count)
+end)
